@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using static RandomHelper;
 
 /// <summary>
 /// A spider that drops during the hiding minigame; the player wins by passing its QTE before the

@@ -1,4 +1,3 @@
-using ObveRen.EditorUtilities;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;

@@ -8,8 +8,6 @@ using ObveRen.GameManagement;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Rendering.Universal;
-using static RandomHelper;
 using Random=UnityEngine.Random;
 
 /// <summary>
