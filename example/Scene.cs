@@ -51,6 +51,9 @@ public class Scene
         else
             scene.BuildHiding(name == "spider" ? scene.BuildSpider() : scene.BuildTable(), auto);
         Engine.Load();
+        // After the placement's own listener (joined in its OnEnable), which marks this spot as Bonnie's
+        // placement before the game begins.
+        scene.Spot?.OnEnterEvent.AddListener(scene.Timing.BeginGame);
         if (name == "table")
             scene.Blower.initializeForHouse_Table();
         else if (name == "bed")
@@ -118,8 +121,6 @@ public class Scene
             if (timing == Timing)
                 Won = won;
         };
-        // After the placement's own listener, which marks this spot as Bonnie's placement before the game begins.
-        Spot.OnEnterEvent.AddListener(Timing.BeginGame);
     }
 
     MechanicHidingMinigame BuildTable()
