@@ -32,8 +32,6 @@ public class SpiderDeathAnimation : MonoBehaviour
     [SerializeField] GameObject LivingSpider;
     Vector3[] TempPoints;
     
-    float timeCounter;
-    
     [SerializeField] float startingRotation = 180;
     [SerializeField] float endingRotation = 166;
 
@@ -49,7 +47,7 @@ public class SpiderDeathAnimation : MonoBehaviour
         // One point per KillPoint; x eases in from 0 while y stays fixed, so the web straightens
         // into the bent kill shape.
         TempPoints = new Vector3[KillPoints.Length];
-        timeCounter = 0;
+        float timeCounter = 0;
 
         float step = 0;
 
@@ -59,7 +57,7 @@ public class SpiderDeathAnimation : MonoBehaviour
         while(step < 1)
         {
             timeCounter += Time.deltaTime;
-            step = Mathf.Clamp01(this.timeCounter / webDuration);
+            step = Mathf.Clamp01(timeCounter / webDuration);
 
             for(int i = 0; i < TempPoints.Length; i++)
             {
@@ -84,15 +82,14 @@ public class SpiderDeathAnimation : MonoBehaviour
         var target = new Vector3(-SpiderTargetX, Random.Range(SpiderTargetY.Min, SpiderTargetY.Max), 0) + LivingSpider.transform.localPosition;
 
         var startingPosition = LivingSpider.transform.localPosition;
-        // timeCounter is shared with DestoryWeb, which also resets and advances it, so while both
-        // run it grows about twice per frame.
-        timeCounter = 0;
+        // Its own counter, apart from DestoryWeb's, so each lasts its own duration.
+        float timeCounter = 0;
         float step = 0;
 
         while(step < 1)
         {
             timeCounter += Time.deltaTime;
-            step = Mathf.Clamp01(this.timeCounter / spiderDuration);
+            step = Mathf.Clamp01(timeCounter / spiderDuration);
             
             DyingSpider.transform.localPosition = new Vector3(
                 Mathf.Lerp(startingPosition.x, target.x, step),
