@@ -228,7 +228,7 @@ public class HidingGameTiming : MonoBehaviour {
 		Tutorial?.MinigameWon();
 		yield return new WaitForSeconds( GetSecondsAtEnd() );
 		// A failure during the end delay overrides the success.
-		if ( GameMechanic.HasFailed ) {
+		if ( GameMechanic && GameMechanic.HasFailed ) {
 			StartCoroutine( Failure() );
 			yield break;
 		}
