@@ -28,12 +28,15 @@ public class TableTests
     public void HoldingEachWarnedSectionWinsAndBonnieEndsWhereTheLastPassEndedFacingBack()
     {
         var scene = Frames.Build("table");
+        int passes = 0;
+        scene.Timing.OnBonnieExit += () => passes++;
         scene.Spot.Interact();
         Play(scene, hold: true);
         Assert.True(scene.Won);
         Assert.True(scene.Table.HasWon);
         Assert.True(scene.Cloths.Count(c => c.HasWon()) > 1);
-        bool left = scene.Timing.GetAnimations.isLeft;
+        // Bonnie, right of Oswald, starts on the left; each pass ends on the other side.
+        bool left = passes % 2 == 0;
         Assert.Equal(left ? -6 : 6, scene.Game.SpringBonnie.Position.x);
         Assert.Equal(left ? "W" : "E", scene.Game.SpringBonnie.FacingDirection);
     }
