@@ -34,8 +34,8 @@ public class OneDimensionalMovementMinigame : MonoBehaviour {
         }
 
         // Reversing direction drops velocity to zero, so the ramp starts from rest unless the
-        // input direction is kept.
-        if (Mathf.Sign( currentVelocity_unitScale ) != Mathf.Sign( rawInput ) ) {
+        // input direction is kept. Letting go (zero input) is no reversal: it decelerates either way.
+        if (rawInput != 0 && Mathf.Sign( currentVelocity_unitScale ) != Mathf.Sign( rawInput ) ) {
             currentVelocity_unitScale = 0;
         }
         targetVelocity_unitScale = rawInput;

@@ -77,6 +77,13 @@ public class TableTests
         Assert.InRange(scene.Hand.transform.localPosition.x, 1, scene.Hand.maxSpeed * 0.1f / 2);
         Engine.Run(3);
         Assert.Equal(422.24f, scene.Hand.transform.localPosition.x);
+        // Let go while moving left, it slows down over its deceleration rather than stopping dead.
+        scene.Input("Move", "-1");
+        Engine.Run(0.5f);
+        scene.Input("Move", "0");
+        float released = scene.Hand.transform.localPosition.x;
+        Engine.Run(0.05f);
+        Assert.True(scene.Hand.transform.localPosition.x < released - 1);
     }
 
     [Fact]
