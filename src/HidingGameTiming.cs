@@ -92,15 +92,15 @@ public class HidingGameTiming : MonoBehaviour {
 			if ( PlaceGoldBonnieAfterMinigame.CurrentBonniePlacement.Orientation == PlaceGoldBonnieAfterMinigame.HidingOrientation.LEFT ) {
 				// With LEFT or RIGHT orientation the comparison uses z instead of x, and RIGHT
 				// inverts the result.
-				return SingletonMB<GameManager>.Instance.Oswald.Position.z <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.z ? true : false;
+				return SingletonMB<GameManager>.Instance.Oswald.Position.z <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.z;
 			} else if ( PlaceGoldBonnieAfterMinigame.CurrentBonniePlacement.Orientation == PlaceGoldBonnieAfterMinigame.HidingOrientation.RIGHT ) {
-				return SingletonMB<GameManager>.Instance.Oswald.Position.z <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.z ? false : true;
+				return SingletonMB<GameManager>.Instance.Oswald.Position.z > SingletonMB<GameManager>.Instance.SpringBonnie.Position.z;
 			} else {
-				return SingletonMB<GameManager>.Instance.Oswald.Position.x <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.x ? true : false;
+				return SingletonMB<GameManager>.Instance.Oswald.Position.x <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.x;
 			}
 		}
 		else {
-			return SingletonMB<GameManager>.Instance.Oswald.Position.x <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.x ? true : false;
+			return SingletonMB<GameManager>.Instance.Oswald.Position.x <= SingletonMB<GameManager>.Instance.SpringBonnie.Position.x;
 		}
 	}
 

@@ -40,7 +40,7 @@ public class OneDimensionalMovementMinigame : MonoBehaviour {
         }
         targetVelocity_unitScale = rawInput;
         velocityAtInput = currentVelocity_unitScale;
-        isAccelerating = ( rawInput == 0 ) ? false : true;
+        isAccelerating = rawInput != 0;
     }
 
     private void Update() {
