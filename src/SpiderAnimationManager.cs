@@ -54,14 +54,10 @@ public class SpiderAnimationManager : MonoBehaviour
     [SerializeField] float startTime = 2.5f;
     [SerializeField] bool isAlive = true;
     [SerializeField] bool isLeft = true;
-    float webScaleY;
     
     static float leftFlickTime = -10;
     static float rightFlickTime = -10;
     #endregion
-
-    float newSpiderAltitude;
-    float tempMoveFactor;
 
     #region Lifetime
     public void Awake() => startTime = Time.time;
@@ -72,7 +68,7 @@ public class SpiderAnimationManager : MonoBehaviour
     {
         // Each mistake multiplies speed; with 1.75 and factor 1, 1 becomes 1.75, then 3.06,
         // clamped to maxMoveSpeed 2.
-        currentSpeedFactor *= speedIncreaseIncrement * 1 * extraFactor;
+        currentSpeedFactor *= speedIncreaseIncrement * extraFactor;
 
         // A larger extraFactor permanently raises the move-speed cap for this spider.
         if(extraFactor > maxMoveSpeed)
@@ -134,16 +130,16 @@ public class SpiderAnimationManager : MonoBehaviour
         if(descendLifetime < dangleDuration)
             return;
 
-        tempMoveFactor = currentSpeedFactor + moveSpeedJoltAddend;
+        float moveFactor = currentSpeedFactor + moveSpeedJoltAddend;
 
-        newSpiderAltitude = (Spider.transform.localPosition.y + (-1 * standardFallSpeed * difficultySpeedFactor * Time.deltaTime * tempMoveFactor));
+        float newSpiderAltitude = Spider.transform.localPosition.y - standardFallSpeed * difficultySpeedFactor * Time.deltaTime * moveFactor;
         Spider.transform.localPosition = new Vector3(Spider.transform.localPosition.x, newSpiderAltitude, Spider.transform.localPosition.z);
 
         Animator.speed = currentAnimationSpeedFactor + animationSpeedJoltAddend;
 
         // The web's y scale is the gap between web and spider divided by webLength plus webOffset,
         // kept at zero or above.
-        webScaleY = (Web.transform.localPosition.y - Spider.transform.localPosition.y) / webLength + webOffset;
+        float webScaleY = (Web.transform.localPosition.y - Spider.transform.localPosition.y) / webLength + webOffset;
         if(webScaleY < 0)
             webScaleY = 0;
         Web.transform.localScale = new Vector3(Web.transform.localScale.x, webScaleY, Web.transform.localScale.z);
