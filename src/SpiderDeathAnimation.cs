@@ -38,11 +38,11 @@ public class SpiderDeathAnimation : MonoBehaviour
     public void Begin()
     {
         DyingSpider.SetActive(true);
-        StartCoroutine(DestoryWeb());
+        StartCoroutine(DestroyWeb());
         StartCoroutine(FlingSpider());
     }
 
-    IEnumerator DestoryWeb()
+    IEnumerator DestroyWeb()
     {
         // One point per KillPoint; x eases in from 0 while y stays fixed, so the web straightens
         // into the bent kill shape.
@@ -82,7 +82,7 @@ public class SpiderDeathAnimation : MonoBehaviour
         var target = new Vector3(-SpiderTargetX, Random.Range(SpiderTargetY.Min, SpiderTargetY.Max), 0) + LivingSpider.transform.localPosition;
 
         var startingPosition = LivingSpider.transform.localPosition;
-        // Its own counter, apart from DestoryWeb's, so each lasts its own duration.
+        // Its own counter, apart from DestroyWeb's, so each lasts its own duration.
         float timeCounter = 0;
         float step = 0;
 
