@@ -290,10 +290,10 @@ public class HidingGameTiming : MonoBehaviour {
 			// Picks an option with chance Weight / totalWeights; weights 1 and 3 give the second
 			// speed 75% of the time.
 			float rand = UnityEngine.Random.Range( 0, totalWeights );
-			float anAccumulator = 0;
+			float accumulatedWeight = 0;
 			foreach ( var c in Options ) {
-				anAccumulator += c.Weight;
-				if ( rand < anAccumulator ) {
+				accumulatedWeight += c.Weight;
+				if ( rand < accumulatedWeight ) {
 					return c.Speed;
 				}
 			}
